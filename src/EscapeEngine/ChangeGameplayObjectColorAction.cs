@@ -1,0 +1,18 @@
+using System;
+using UnityEngine;
+
+namespace EscapeEngine {
+    [Serializable]
+    public class ChangeGameplayObjectColorAction : GameplayAction {
+        [SerializeField]
+        public GameplayObject ActionObject;
+
+        [SerializeField]
+        public Color Colour;
+
+        public override bool Invoke() {
+            Debug.Log("ACTION! Change color: " + ActionObject.ID.Name);
+            return true;
+        }
+    }
+}

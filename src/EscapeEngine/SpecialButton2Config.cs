@@ -1,0 +1,70 @@
+using UnityEngine;
+using System.Xml;
+using System.Xml.Serialization;
+using System.Xml.Schema;
+
+namespace EscapeEngine
+{
+    [System.Serializable]
+    [XmlRootAttribute("SpecialButton2")]
+    public class SpecialButton2Config : IXmlSerializable
+    {
+        int fontSize;
+        int backgroundWidth;
+        int backgroundHeight;
+        int shiftDistance;
+
+        public SpecialButton2Config()
+        { 
+
+        }
+
+        public XmlSchema GetSchema()
+        {
+            return null;
+        }
+
+        public void ReadXml(XmlReader reader)
+        {
+            if (reader.MoveToContent() == XmlNodeType.Element)
+            {
+                if (reader.LocalName == "SpecialButton2")
+                {
+                    fontSize = int.Parse(reader.GetAttribute("fontSize"));
+                    backgroundWidth = int.Parse(reader.GetAttribute("width"));
+                    backgroundHeight = int.Parse(reader.GetAttribute("height"));
+                    shiftDistance = int.Parse(reader.GetAttribute("shiftDistance"));
+                    reader.Read();
+                }
+            }
+        }
+
+        public void WriteXml(XmlWriter writer)
+        {
+            writer.WriteAttributeString("fontSize", fontSize.ToString());
+            writer.WriteAttributeString("width", backgroundWidth.ToString());
+            writer.WriteAttributeString("height", backgroundHeight.ToString());
+            writer.WriteAttributeString("shiftDistance", shiftDistance.ToString());
+        }
+
+        public int GetFontSize()
+        {
+            return fontSize;
+        }
+
+        public int GetBackgroundWidth()
+        {
+            return backgroundWidth;
+        }
+
+        public int GetBackgroundHeight()
+        {
+            return backgroundHeight;
+        }
+
+        public int GetShiftDistance()
+        {
+            return shiftDistance;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using EscapeEngine;
+
+namespace EscapeEngine.UILogic {
+	public class LevelUIController : ScrollItemUIController {
+	}
+}

@@ -1,0 +1,7 @@
+public class FullInventoryMentorController : UnityEngine.MonoBehaviour
+{
+    private void OnClick()
+    {
+        gameObject.SetActive(false);
+    }
+}
