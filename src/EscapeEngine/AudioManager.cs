@@ -80,7 +80,7 @@ namespace EscapeEngine
 
                     if (this._muteSFX == true)
                     {
-                        foreach (SoundHandler handler in this._activeSoundObjectsPool)
+                        foreach (SoundHandler handler in this._activeSoundObjectsPool.ToArray())
                         {
                             handler.Stop();
                         }

@@ -152,6 +152,8 @@ namespace EscapeEngine
 
             XmlSerializer bigButtonSerializer = new XmlSerializer(typeof(BigButtonConfig));
             bigButtonConfig = (BigButtonConfig)bigButtonSerializer.Deserialize(reader);
+
+            reader.ReadEndElement();
         }
 
         public void WriteXml(XmlWriter writer)

@@ -142,6 +142,11 @@ namespace EscapeEngine
 
         #region Private
 
+        protected override void Init()
+        {
+            Reinit();
+        }
+
         private void ItemRemoving(InteractiveObject obj)
         {
             RemoveObject((InventoryObject)obj);

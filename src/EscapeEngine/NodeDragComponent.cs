@@ -96,7 +96,7 @@ namespace EscapeEngine
 
         void OnPress(bool pressed)
         {
-            if (_nTransform.State == nTransform.nTransformState.Begin)
+            if (_nTransform.State == nTransform.nTransformState.None)
             {
                 return;
             }
@@ -130,7 +130,7 @@ namespace EscapeEngine
 
         void OnDrag(Vector2 delta)
         {
-            if (_nTransform.State == nTransform.nTransformState.Begin)
+            if (_nTransform.State == nTransform.nTransformState.None)
             {
                 return;
             }
@@ -179,7 +179,7 @@ namespace EscapeEngine
                         float minAngle = float.MaxValue;
                         foreach (Node node in _nTransform.CurrentNode.RelatedNodes)
                         {
-                            if (node != null && node.State == Node.NodeState.Locked)
+                            if (node != null && node.State == Node.NodeState.Free)
                             {
                                 Vector3 a = (node.transform.position - _nTransform.CurrentNode.transform.position);
                                 Vector3 b = offset;

@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 
 namespace UnityEngine
@@ -309,7 +310,9 @@ namespace UnityEngine
             }
             if (IsMarkedSerializable(value.GetType()) && !(value is Delegate))
             {
-                object copy = Activator.CreateInstance(value.GetType(), true);
+                Type type = value.GetType();
+                object copy = type.GetConstructor(AnyInstance, null, Type.EmptyTypes, null) != null
+                    ? Activator.CreateInstance(type, true) : RuntimeHelpers.GetUninitializedObject(type);
                 CopyFields(value, copy, map);
                 return copy;
             }

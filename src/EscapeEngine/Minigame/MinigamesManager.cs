@@ -6,9 +6,13 @@ namespace EscapeEngine.Minigame {
 	    }
 
 	    public void OpenMinigame(Minigame minigame) {
+            minigame.gameObject.SetActive(true);
+            minigame.ActivateLocation();
 	    }
 
         public void CloseMinigame(Minigame minigame) {
+            minigame.DeactivateLocation();
+            minigame.gameObject.SetActive(false);
         }
 	}  
 }

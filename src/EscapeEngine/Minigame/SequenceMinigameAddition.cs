@@ -15,7 +15,7 @@ namespace EscapeEngine.Minigame {
         private void Awake() {
             Minigame minigame = this.GetComponent<Minigame>();
             _winRule = minigame.WinRule;
-            GameplayObject[] gameplayObjects = minigame.GetGameplayObjects();
+            GameplayObject[] gameplayObjects = minigame.GetGameplayObjects().ToArray();
             List<IResettable> list = new List<IResettable>();
             foreach (GameplayObject gameplayObject in gameplayObjects) {
                 list.AddRange(gameplayObject.GetInterfaceComponents<IResettable>());

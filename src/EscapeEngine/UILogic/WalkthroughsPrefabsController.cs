@@ -44,7 +44,7 @@ namespace EscapeEngine.UILogic
 		{
 			if (wasInit)
 				return;
-			startPrefabsIndex = MonoSingleton<PackConfigManager>.Instance.GetLastCompletedFullLevelIndex();
+			startPrefabsIndex = GetStartLevelIndex();
 
 			int restoLevels = MonoSingleton<PackConfigManager>.Instance.GetFullLevelList().Count - 1 - startPrefabsIndex;
 			if (restoLevels < activePrefabsCount)
@@ -57,6 +57,11 @@ namespace EscapeEngine.UILogic
 				LoadLevelInformation(prefabLevelList[i], startPrefabsIndex + i);
 			}
 			wasInit = true;
+		}
+		
+		protected virtual int GetStartLevelIndex()
+		{
+			return MonoSingleton<PackConfigManager>.Instance.GetLastCompletedFullLevelIndex();
 		}
 		
 		public void MovePrefabsToSide(int nextLevelIndex, bool bMoveToLeft)
@@ -116,7 +121,7 @@ namespace EscapeEngine.UILogic
 	 	private void LoadLevelInformation(GameObject levelUIObject, int levelIndex)
 		{			
 			levelUIObject.GetComponent<WalkthroughsUIClickController>().CurrentLevelIndex = levelIndex;
-			WalkthroughsUIController uiController = levelUIObject.GetComponent<WalkthroughsUIController>();	
+			ScrollItemUIController uiController = levelUIObject.GetComponent<ScrollItemUIController>();	
 
 			if (levelIndex != MonoSingleton<PackConfigManager>.Instance.GetFullLevelList().Count)
 			{

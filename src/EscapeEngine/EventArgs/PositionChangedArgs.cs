@@ -1,0 +1,6 @@
+namespace EscapeEngine.EventArgs
+{
+    public class PositionChangedArgs : System.EventArgs
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace EscapeEngine.EventArgs
+{
+    public class RotationChangedArgs : System.EventArgs
+    {
+    }
+}

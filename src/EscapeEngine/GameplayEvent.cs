@@ -1,0 +1,10 @@
+namespace EscapeEngine
+{
+    public enum GameplayEvent
+    {
+        LeftClick,
+        AnyClick,
+        ClickWithInventoryObject,
+        ClickWithGameplayObject
+    }
+}

@@ -1,0 +1,7 @@
+namespace EscapeEngine
+{
+    public interface IResettable
+    {
+        void Reset();
+    }
+}

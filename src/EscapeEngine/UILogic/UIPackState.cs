@@ -1,0 +1,6 @@
+namespace EscapeEngine.UILogic {
+	public enum UIPackState {
+		pack_Lock,
+		pack_Purchased
+	}
+}

@@ -1,0 +1,6 @@
+namespace EscapeEngine.UILogic {
+	public enum UIPackageInState {
+		packageIn_Lock,
+		packageIn_Purchased
+	}
+}

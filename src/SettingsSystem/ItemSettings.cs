@@ -1,0 +1,7 @@
+namespace EscapeEngine
+{
+    public class ItemSettings
+    {
+        public int CollectedItemsCount { get; set; }
+    }
+}

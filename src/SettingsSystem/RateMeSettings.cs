@@ -1,0 +1,7 @@
+namespace EscapeEngine
+{
+    public class RateMeSettings
+    {
+        public string URL { get; set; }
+    }
+}

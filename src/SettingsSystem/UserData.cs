@@ -1,0 +1,7 @@
+namespace EscapeEngine
+{
+    public class UserData
+    {
+        public int SavedLevelIndex { get; set; }
+    }
+}

@@ -1,0 +1,41 @@
+// Stand-in for GoKit (prime31): tweens a named float property (or field) of the target, linearly.
+using System.Reflection;
+
+public sealed class FloatTweenProperty : AbstractTweenProperty
+{
+    private readonly string _propertyName;
+    private readonly float _endValue;
+    private readonly bool _isRelative;
+    private PropertyInfo _property;
+    private FieldInfo _field;
+    private float _startValue;
+    private float _targetValue;
+
+    public FloatTweenProperty(string propertyName, float endValue, bool isRelative = false)
+    {
+        _propertyName = propertyName;
+        _endValue = endValue;
+        _isRelative = isRelative;
+    }
+
+    internal override void prepare(object target)
+    {
+        _property = target.GetType().GetProperty(_propertyName);
+        _field = _property == null ? target.GetType().GetField(_propertyName) : null;
+        _startValue = (float)(_property != null ? _property.GetValue(target) : _field.GetValue(target));
+        _targetValue = _isRelative ? _startValue + _endValue : _endValue;
+    }
+
+    internal override void tick(object target, float t)
+    {
+        float value = _startValue + (_targetValue - _startValue) * t;
+        if (_property != null)
+        {
+            _property.SetValue(target, value);
+        }
+        else
+        {
+            _field.SetValue(target, value);
+        }
+    }
+}

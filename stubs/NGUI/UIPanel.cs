@@ -1,0 +1,5 @@
+// Stand-in for NGUI (Tasharen Entertainment): plain state, no rendering.
+public class UIPanel : UIRect
+{
+    public int sortingOrder;
+}

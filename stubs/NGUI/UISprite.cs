@@ -1,0 +1,5 @@
+// Stand-in for NGUI (Tasharen Entertainment): plain state, no rendering.
+public class UISprite : UIWidget
+{
+    public string spriteName;
+}

@@ -1,0 +1,6 @@
+// Stand-in for NGUI (Tasharen Entertainment): plain state, no rendering.
+public class UIWidget : UIRect
+{
+    public int width = 100;
+    public int height = 100;
+}
