@@ -10,11 +10,6 @@ using Xunit;
 // The rules the core jobs rest on: progress branches and indexes, the settings store, the singleton, ads and items.
 public class CoreRulesTests : TestWorld
 {
-    public CoreRulesTests()
-    {
-        CoreTests.Reload();
-    }
-
     private static LevelState State(int fullIndex)
     {
         return PackConfigManager.Instance.GetFullLevelList()[fullIndex].CurrentLevelState;

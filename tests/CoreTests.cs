@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection.Emit;
 using System.Xml.Serialization;
 using EscapeEngine;
 using EscapeEngine.UILogic;
@@ -12,22 +11,6 @@ using Xunit;
 // The core jobs (J1, J2, J5, J11, J15, J16, J17, J18 and the menus' back buttons) through the real classes.
 public class CoreTests : TestWorld
 {
-    public CoreTests()
-    {
-        Reload();
-    }
-
-    // Runs UserSettings' static constructor again: a new Settings on the current save folder. (On .NET 10
-    // TypeInitializer.Invoke, which TestWorld uses, leaves the first Settings in place.)
-    internal static void Reload()
-    {
-        DynamicMethod init = new DynamicMethod("UserSettingsInit", null, System.Type.EmptyTypes, typeof(UserSettings).Module, true);
-        ILGenerator il = init.GetILGenerator();
-        il.Emit(OpCodes.Call, typeof(UserSettings).TypeInitializer);
-        il.Emit(OpCodes.Ret);
-        init.Invoke(null, null);
-    }
-
     private static T Scene<T>(bool start = false) where T : MonoBehaviour
     {
         T menu = Go(typeof(T).Name).AddComponent<T>();
@@ -46,13 +29,6 @@ public class CoreTests : TestWorld
     private static List<SoundHandler> Playing()
     {
         return Get<List<SoundHandler>>(GameManager.Instance.AudioManager, "_activeSoundObjectsPool");
-    }
-
-    // A restart of the program: nothing in the scene, UserSettings read again from the same save folder.
-    private static void Restart()
-    {
-        Host.ClearScene();
-        Reload();
     }
 
     [Fact]

@@ -5,22 +5,21 @@ namespace EscapeEngine
     public static class PhysicsExtentions
     {
         /// <summary>
-        /// Physics.Raycast that ignores the collider of self: the nearest other hit.
+        /// Physics.Raycast that ignores the collider of self: the nearest other hit (RaycastAll gives the nearest first).
         /// debugColor is the colour of the editor's debug ray.
         /// </summary>
         public static bool Raycast(Transform self, Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask, Color debugColor)
         {
-            hitInfo = new RaycastHit();
-            bool isHit = false;
             foreach (RaycastHit hit in Physics.RaycastAll(origin, direction, distance, layerMask))
             {
-                if (hit.collider.transform != self && (!isHit || hit.distance < hitInfo.distance))
+                if (hit.collider.transform != self)
                 {
                     hitInfo = hit;
-                    isHit = true;
+                    return true;
                 }
             }
-            return isHit;
+            hitInfo = new RaycastHit();
+            return false;
         }
     }
 }

@@ -12,7 +12,6 @@ namespace EscapeEngine.UILogic
 			{
 				PackConfigManager.Instance.SetActualPackByFullIndex(CurrentLevelIndex);
 				PackConfigManager.Instance.SetActualIndexByFull(CurrentLevelIndex);
-				GameManager.Instance.IsSecretRoom = false;
 				Application.LoadLevel(gameLevel.LevelSceneName);
 			}
 		}
