@@ -1,4 +1,4 @@
-// Stand-in for GoKit (prime31): tweens a named float property (or field) of the target, linearly.
+// Stand-in for GoKit (prime31): tweens a named float property of the target, linearly.
 using System.Reflection;
 
 public sealed class FloatTweenProperty : AbstractTweenProperty
@@ -7,7 +7,6 @@ public sealed class FloatTweenProperty : AbstractTweenProperty
     private readonly float _endValue;
     private readonly bool _isRelative;
     private PropertyInfo _property;
-    private FieldInfo _field;
     private float _startValue;
     private float _targetValue;
 
@@ -21,21 +20,12 @@ public sealed class FloatTweenProperty : AbstractTweenProperty
     internal override void prepare(object target)
     {
         _property = target.GetType().GetProperty(_propertyName);
-        _field = _property == null ? target.GetType().GetField(_propertyName) : null;
-        _startValue = (float)(_property != null ? _property.GetValue(target) : _field.GetValue(target));
+        _startValue = (float)_property.GetValue(target);
         _targetValue = _isRelative ? _startValue + _endValue : _endValue;
     }
 
     internal override void tick(object target, float t)
     {
-        float value = _startValue + (_targetValue - _startValue) * t;
-        if (_property != null)
-        {
-            _property.SetValue(target, value);
-        }
-        else
-        {
-            _field.SetValue(target, value);
-        }
+        _property.SetValue(target, _startValue + (_targetValue - _startValue) * t);
     }
 }
