@@ -108,6 +108,7 @@ public class CoreTests : TestWorld
         Restart();
         AudioManager audio = GameManager.Instance.AudioManager;
         Assert.True(audio.MuteMusic && audio.MuteSFX);
+        Assert.False(Music().isPlaying);
         audio.PlaySound(GameConstants.TapSFX);
         Assert.Empty(Playing());
         audio.MuteMusic = false;

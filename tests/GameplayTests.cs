@@ -34,6 +34,14 @@ public class GameplayTests : TestWorld
         Set(target, "operationsList", new List<GameplayOperation>(operations));
     }
 
+    /// <summary>The add-to-inventory action, on the object that is tapped to pick the item up.</summary>
+    private static GameplayAction PickUp(GameplayObject tapped, InventoryObject item)
+    {
+        AddToInventoryAction action = tapped.gameObject.AddComponent<AddToInventoryAction>();
+        action.ActionObject = item;
+        return action;
+    }
+
     private static void Click(Component target)
     {
         target.gameObject.SendMessage("OnClick");
@@ -92,6 +100,7 @@ public class GameplayTests : TestWorld
             Op(GameplayEvent.LeftClick, Act<ChangeGameplayObjectPositionByAction>("ActionObject", box, "Position", new Vector2i(1, 1))),
             Op(GameplayEvent.LeftClick, Act<ChangeGameplayObjectRotationByAction>("ActionObject", box, "RotationDegrees", -90)),
             Op(GameplayEvent.LeftClick, Act<HideParticle>("ActionObject", lamp)),
+            Op(GameplayEvent.LeftClick, Act<ChangeGameplayObjectColorAction>("ActionObject", lamp, "Colour", Color.red)),
             Op(GameplayEvent.LeftClick, Act<PlayAnimationAction>("ActionObject", clock, "AnimationClip", tick)),
             Op(GameplayEvent.LeftClick, Act<PlaySoundAction>("audioName", "Tap the screen")),
             Op(GameplayEvent.LeftClick, Act<RemoveAction>("ActionObject", door)),
@@ -102,9 +111,10 @@ public class GameplayTests : TestWorld
         Assert.True(key.IsVisible && key.IsActive);
         Assert.Equal(new Vector2i(11, 21), box.Position);
         Assert.Equal(new Vector3(11f, 21f, 0f), box.transform.localPosition);
-        Assert.Equal(-90, box.Rotation);
+        Assert.Equal(270, box.Rotation);
         Assert.Equal(Quaternion.Euler(0f, 0f, -90f) * Vector3.right, box.transform.rotation * Vector3.right);
         Assert.False(sparks.isPlaying || sparks.enableEmission);
+        Assert.Equal(Color.red, lamp.WidgetComponent.color);
         Animation animation = clock.GetComponent<Animation>();
         Assert.True(animation.isPlaying && animation.clip == tick);
         Assert.Contains(Object.FindObjectsOfType<AudioSource>(), s => s.isPlaying && s.clip.name == "Tap the screen");
@@ -112,7 +122,7 @@ public class GameplayTests : TestWorld
         Assert.False(chest.IsActive);
 
         Click(chest);
-        Assert.Equal(-90, box.Rotation);
+        Assert.Equal(270, box.Rotation);
     }
 
     [Fact]
@@ -210,9 +220,10 @@ public class GameplayTests : TestWorld
         Ops(door,
             Op(GameplayEvent.ClickWithInventoryObject, Act<ShowAction>("ActionObject", openDoor), item: key),
             Op(GameplayEvent.ClickWithInventoryObject, Act<RemoveAction>("ActionObject", key), item: key));
+        Ops(chest, Op(GameplayEvent.LeftClick, PickUp(chest, key)), Op(GameplayEvent.LeftClick, Act<HideAction>("ActionObject", chest)));
 
-        Inventory.Instance.AddObject(key, chest.gameObject);
-        Assert.True(key.IsVisible && key.IsActive);
+        Click(chest);
+        Assert.True(key.IsVisible && key.IsActive && !chest.IsVisible);
         Assert.Equal(UICellItemController.CellVisualState.cell_lock, cells[0].GetCellState());
         Assert.Equal(chest.transform.position, key.transform.position);
         Host.Frame(0.3f);
@@ -259,6 +270,8 @@ public class GameplayTests : TestWorld
     public void AFullInventoryShowsItsMentorAndRemovingAnItemMovesTheLaterOnesUp()
     {
         InventoryObject[] items = Enumerable.Range(0, 6).Select(i => Item("Item" + i, true)).ToArray();
+        InventoryObject coin = Item("Coin");
+        GameplayObject chest = Obj("Chest");
         GameObject mentor = Go("FullInventoryMentor", null, false);
         mentor.AddComponent<FullInventoryMentorController>();
         List<UICellItemController> cells = Shelf(mentor);
@@ -268,8 +281,10 @@ public class GameplayTests : TestWorld
             Inventory.Instance.AddObject(item, null);
         }
         Assert.True(Inventory.Instance.IsInventoryFull());
-        Inventory.Instance.ShowFullMentor();
-        Assert.True(mentor.activeSelf);
+        Ops(chest, Op(GameplayEvent.LeftClick, PickUp(chest, coin)), Op(GameplayEvent.LeftClick, Act<HideAction>("ActionObject", chest)));
+        Click(chest);
+        Assert.True(mentor.activeSelf && chest.IsVisible);
+        Assert.False(coin.IsVisible || Inventory.Instance.AddedInventoryObjects.Contains(coin));
         Click(mentor.transform);
         Assert.False(mentor.activeSelf);
 
@@ -319,8 +334,8 @@ public class GameplayTests : TestWorld
         mentor.ActivateMentorOnStart = true;
         panel.SetActive(true);
         GameplayObject showRight = Obj("ShowRight"), showLeft = Obj("ShowLeft"), hide = Obj("Hide");
-        Ops(showRight, Op(GameplayEvent.LeftClick, Act<ShowMentor>()));
-        Ops(showLeft, Op(GameplayEvent.LeftClick, Act<ShowLeftMentor>()));
+        Ops(showRight, Op(GameplayEvent.LeftClick, Act<ShowMentor>("MessageText", "Turn the wheel")));
+        Ops(showLeft, Op(GameplayEvent.LeftClick, Act<ShowLeftMentor>("MessageText", "Pull the lever")));
         Ops(hide, Op(GameplayEvent.LeftClick, Act<HideMentor>()));
 
         Click(showRight);
@@ -335,10 +350,12 @@ public class GameplayTests : TestWorld
 
         Click(showLeft);
         Assert.True(panel.activeSelf && left.activeSelf && !right.activeSelf && lockScreen.IsActive);
+        Assert.Equal("Pull the lever", Get<UILabel>(sides, "leftMentorTextLabel").text);
         Click(hide);
         Assert.False(panel.activeSelf || left.activeSelf);
 
         Click(showRight);
+        Assert.Equal("Turn the wheel", text.text);
         hider.SetActive(true);
         Click(hider.transform);
         Assert.False(panel.activeSelf || hider.activeSelf);

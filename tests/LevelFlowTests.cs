@@ -159,11 +159,15 @@ public class LevelFlowTests : TestWorld
         _tiles[1].SendMessage("OnClick");
         Host.Frame();
         Assert.Equal("", Application.loadedLevelName);
+        GameManager.Instance.IsSecretRoom = true;
         _tiles[0].SendMessage("OnClick");
         Host.Frame();
         Assert.Equal("Level9", Application.loadedLevelName);
         Assert.Equal(1, Packs.ActualPackIndex);
         Assert.Equal(0, Packs.ActualLevelIndex);
+        // A tile tapped after the secret room starts a normal level: winning it completes it.
+        GameManager.Instance.LevelHelper.WinLevel();
+        Assert.Equal(LevelState.Level_Complete, StateOf(8));
     }
 
     [Fact]

@@ -138,9 +138,15 @@ public class MinigameTests : TestWorld
 
         Act<ChangeGameplayObjectRotationByAction>(loose, "ActionObject", 15, "RotationDegrees").Invoke();
         Act<ChangeGameplayObjectRotationToAction>(exact, "ActionObject", 90, "RotationDegrees").Invoke();
-        Act<ChangeGameplayObjectRotationByAction>(loose, "ActionObject", -10, "RotationDegrees").Invoke();
-
+        Act<ChangeGameplayObjectRotationByAction>(loose, "ActionObject", -20, "RotationDegrees").Invoke();
         Assert.Equal(new[] { false, false, true }, results);
+
+        // A full turn reads back as the angle it started from, so the rule is met again.
+        for (int i = 0; i < 4; i++)
+        {
+            Act<ChangeGameplayObjectRotationByAction>(exact, "ActionObject", 90, "RotationDegrees").Invoke();
+        }
+        Assert.Equal(new[] { false, false, true, false, false, false, true }, results);
     }
 
     [Fact]
@@ -293,7 +299,7 @@ public class MinigameTests : TestWorld
 
         Press(dial.gameObject);
         Drag(dial.gameObject, 300f, -300f);
-        Assert.Equal(-90, dial.Rotation);
+        Assert.Equal(270, dial.Rotation);
 
         Assert.Equal(90, arrow.Rotation);
     }
@@ -314,12 +320,24 @@ public class MinigameTests : TestWorld
         element.CurrentNode = start;
         Set(element, "_state", nTransform.nTransformState.Fixed);
         bead.SetActive(true);
+        PositionRule rule = ScriptableObject.CreateInstance<PositionRule>();
+        Minigame game = Game(rule);
+        rule.PositionBlocks = new[] { new PositionBlock { gameplayObject = bead.GetComponent<GameplayObject>(), positions = new[] { new Vector2i(100, -30) } } };
+        List<bool> results = Record(rule);
+        game.gameObject.SetActive(true);
+        game.ActivateLocation();
         UseCamera();
         Host.Frame();
 
         Press(bead);
         Drag(bead, 200f, 0f);
         Host.Frame();
+        // The bead resting on its goal node is one win, however many frames pass.
+        for (int i = 0; i < 5; i++)
+        {
+            Host.Frame();
+        }
+        Assert.Equal(new[] { true }, results.FindAll(win => win));
 
         Assert.Equal(free, element.CurrentNode);
         Assert.Equal(new Vector3(100f, -30f, 0f), bead.transform.position);

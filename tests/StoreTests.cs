@@ -101,8 +101,10 @@ public class StoreTests : TestWorld
         Assert.False(PackOpen(1) || PackOpen(2) || PackOpen(3));
         Assert.True(GameManager.Instance.bIsAdsEnabled);
 
+        MoPubController.ShowBanner();
         Billing.Store.MarkPurchased("AllPacks");
         _allIn.SendMessage("OnClick");
+        Assert.Null(MoPubAndroid.BannerAdUnitId);
         Assert.Equal(UIMiniMenuState.state_Close, AlertState);
         Assert.True(PackOpen(1) && PackOpen(2) && PackOpen(3));
         Assert.False(GameManager.Instance.bIsAdsEnabled);

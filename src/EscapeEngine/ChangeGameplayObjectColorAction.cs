@@ -12,6 +12,7 @@ namespace EscapeEngine {
 
         public override bool Invoke() {
             Debug.Log("ACTION! Change color: " + ActionObject.ID.Name);
+            ActionObject.WidgetComponent.color = Colour;
             return true;
         }
     }

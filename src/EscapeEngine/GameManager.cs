@@ -45,6 +45,10 @@ namespace EscapeEngine
             set
             {
                 _isAdsEnabled = value;
+                if (!value)
+                {
+                    MoPubController.HideBanner();
+                }
                 if (OnAdChanged != null)
                 {
                     OnAdChanged();
@@ -93,8 +97,8 @@ namespace EscapeEngine
             _isAdsEnabled = !(IsItemPurchased(PurchaseIDType.RemoveAds) || IsItemPurchased(PurchaseIDType.AllPacks));
 
             AudioManager = new AudioManager();
-            AudioManager.SetBackgroundSound(GameConstants.BackgroundSound, true);
             var prefs = SettingsSystem.UserSettings.Get<UserPrefs>();
+            AudioManager.SetBackgroundSound(GameConstants.BackgroundSound, !prefs.MuteMusic);
             AudioManager.MuteSFX = prefs.MuteSFX;
             AudioManager.MuteMusic = prefs.MuteMusic;
         }

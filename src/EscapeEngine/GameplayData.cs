@@ -953,6 +953,7 @@ namespace EscapeEngine
         {
             Debug.Log("Show left mentor");
             MentorController.ShowLeftMentor();
+            MentorController.ShowInstruction(MessageText);
             return true;
         }
     }
@@ -970,6 +971,7 @@ namespace EscapeEngine
         {
             Debug.Log("Show mentor");
             MentorController.ShowRightMentor();
+            MentorController.ShowInstruction(MessageText);
             return true;
         }
     }     

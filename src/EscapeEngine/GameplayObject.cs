@@ -47,19 +47,20 @@ namespace EscapeEngine
             get { return new Vector2i(Mathf.RoundToInt(transform.localPosition.x), Mathf.RoundToInt(transform.localPosition.y)); }
             set
             {
+                Vector3 position = transform.position;
                 transform.localPosition = new Vector3(value.x, value.y, transform.localPosition.z);
-                OnPositionChanged();
+                OnPositionChanged(position);
             }
         }
 
         public int Rotation
         {
-            get { return _rotation; }
+            get { return Mathf.RoundToInt(transform.localEulerAngles.z) % 360; }
             set
             {
-                _rotation = value;
+                int rotation = Rotation;
                 transform.localRotation = Quaternion.Euler(0f, 0f, value);
-                if (RotationChanged != null)
+                if (Rotation != rotation && RotationChanged != null)
                 {
                     RotationChanged(this, new RotationChangedArgs());
                 }
@@ -71,8 +72,9 @@ namespace EscapeEngine
             get { return transform.position; }
             set
             {
+                Vector3 position = transform.position;
                 transform.position = value;
-                OnPositionChanged();
+                OnPositionChanged(position);
             }
         }
 
@@ -137,16 +139,15 @@ namespace EscapeEngine
         private void Awake()
         {
             _colliderComponent = GetComponent<Collider>();
-            _rotation = Mathf.RoundToInt(transform.localEulerAngles.z);
             foreach (OnSelectEffect effect in GetComponentsInChildren<OnSelectEffect>())
             {
                 effect.Init(this);
             }
         }
 
-        private void OnPositionChanged()
+        private void OnPositionChanged(Vector3 oldPosition)
         {
-            if (PositionChanged != null)
+            if (transform.position != oldPosition && PositionChanged != null)
             {
                 PositionChanged(this, new PositionChangedArgs());
             }
@@ -159,7 +160,6 @@ namespace EscapeEngine
         private static GameplayObject _selectedObject;
 
         private bool _isSelected;
-        private int _rotation;
 
         #endregion
     }

@@ -12,6 +12,7 @@ namespace EscapeEngine.UILogic
 			{
 				PackConfigManager.Instance.SetActualPackByFullIndex(CurrentLevelIndex);
 				PackConfigManager.Instance.SetActualIndexByFull(CurrentLevelIndex);
+				GameManager.Instance.IsSecretRoom = false;
 				Application.LoadLevel(gameLevel.LevelSceneName);
 			}
 		}

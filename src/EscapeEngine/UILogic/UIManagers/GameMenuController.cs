@@ -15,7 +15,6 @@ namespace EscapeEngine.UILogic.UIManagers
 			currentMenu.SetActive(true);
 		}
 
-		// The flag's meaning is unknown; both callers pass false.
 		public void OpenMenu(string menuName, bool p)
 		{
 			OpenMenu(menuName);

@@ -51,7 +51,7 @@ namespace EscapeEngine.Minigame.WinRules.RotationRule {
                             break;
                         }
                     } else {
-                        if (Mathf.Abs(rotationBlock.gameplayObject.Rotation - angle) <= rotationBlock.delta) {
+                        if (Mathf.Abs(Mathf.DeltaAngle(rotationBlock.gameplayObject.Rotation, angle)) <= rotationBlock.delta) {
                             isCorrectAngleFinded = true;
                             break;
                         }
