@@ -269,7 +269,7 @@ public class GameplayTests : TestWorld
     [Fact]
     public void AFullInventoryShowsItsMentorAndRemovingAnItemMovesTheLaterOnesUp()
     {
-        InventoryObject[] items = Enumerable.Range(0, 6).Select(i => Item("Item" + i, true)).ToArray();
+        InventoryObject[] items = Enumerable.Range(0, 6).Select(i => Item("Item" + i, i < 5)).ToArray();
         InventoryObject coin = Item("Coin");
         GameplayObject chest = Obj("Chest");
         GameObject mentor = Go("FullInventoryMentor", null, false);
@@ -297,6 +297,9 @@ public class GameplayTests : TestWorld
         Assert.Equal(cells[0].transform.position, items[1].transform.position);
         Assert.All(cells.Take(5), cell => Assert.Equal(UICellItemController.CellVisualState.cell_full, cell.GetCellState()));
         Assert.Equal(UICellItemController.CellVisualState.cell_empty, cells[5].GetCellState());
+
+        Click(chest);
+        Assert.Equal(coin, cells[5].GetObjectFromCell());
     }
 
     [Fact]

@@ -34,6 +34,7 @@ namespace EscapeEngine.UILogic
                 return;
             }
             callbackPutObjectInInventory = callbackHandler;
+            inventoryObjectInCell = item;
 
             MoveHelper moveHelper = item.GetComponent<MoveHelper>();
             
@@ -59,8 +60,6 @@ namespace EscapeEngine.UILogic
                     callbackHandler();
                 }
             }
-
-            inventoryObjectInCell = item;
         }
 
         void UnlockCell()
