@@ -49,6 +49,8 @@ public class CoreRulesTests : TestWorld
     public void FullIndexesConvertToPackAndLevelAndBack()
     {
         PackConfigManager packs = PackConfigManager.Instance;
+        Assert.Same(packs.GetFullLevelList()[10], packs.GetLevelByIndex(10));
+        Assert.Null(packs.GetLevelByIndex(-1));
         Assert.Equal(10, packs.GetFullIndex(1, 2));
         Assert.Equal(10, packs.GetFullIndexBySceneName("Level11"));
         Assert.Equal(new[] { 1, 2 }, new[] { packs.GetPackIndexByFullIndex(10), packs.GetLevelIndexByFullIndex(10) });

@@ -234,6 +234,14 @@ public class CoreTests : TestWorld
         Assert.True(Music().isPlaying);
         Host.Frame(2f);
         Assert.Equal(1f, Music().volume);
+
+        // A track set while music is muted is the one that plays on unmute.
+        audio.MuteMusic = true;
+        Host.Frame(2.1f);
+        audio.SetBackgroundSound(GameConstants.TapSFX, true);
+        Assert.False(Music().isPlaying);
+        audio.MuteMusic = false;
+        Assert.Equal(GameConstants.TapSFX, Music().clip.name);
     }
 
     [Fact]

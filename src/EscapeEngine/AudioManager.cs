@@ -147,9 +147,6 @@ namespace EscapeEngine
 
         public void SetBackgroundSound(string soundName, bool play)
         {
-            if (MuteMusic)
-                return;
-
             AudioClip clip = FindAudioClip(soundName);
             if (clip == null)
                 return;
@@ -162,7 +159,7 @@ namespace EscapeEngine
             audioParams.volume = 1.0f;
             
             sound.SetParameters(audioParams);
-            if (play)
+            if (play && !MuteMusic)
             {
                 sound.Play();
             }

@@ -11,6 +11,9 @@ namespace EscapeEngine {
         public Color Colour;
 
         public override bool Invoke() {
+            if (ActionObject == null || ActionObject.Equals(null)) {
+                return true;
+            }
             Debug.Log("ACTION! Change color: " + ActionObject.ID.Name);
             ActionObject.WidgetComponent.color = Colour;
             return true;

@@ -480,6 +480,7 @@ namespace EscapeEngine
             else
             {
                 Group actionGroup = LevelGroupManager.GetGroup(GroupName);
+                bool allHidden = true;
                 for (int i = 0; i < actionGroup.Members.Count; i++)
                 {
                     GameplayObject objectInGroup = actionGroup.Members[i];
@@ -499,10 +500,11 @@ namespace EscapeEngine
                         }
                         else
                         {
-                            return false;
+                            allHidden = false;
                         }
                     }
                 }
+                return allHidden;
             }
             return true;
         }
@@ -630,7 +632,7 @@ namespace EscapeEngine
             }
             
             Animation animation = ActionObject.GetComponent<Animation>();
-            Debug.Log(string.Format("ACTION! PauseResumeAnimationAction: {0} : {1}", ActionObject.ID.Name, animation.clip.name));
+            Debug.Log(string.Format("ACTION! PauseResumeAnimationAction: {0} : {1}", ActionObject.ID.Name, animation.clip == null ? "" : animation.clip.name));
             foreach (AnimationState animationState in animation)
             {
                 animationState.enabled = !animationState.enabled;

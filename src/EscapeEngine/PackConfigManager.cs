@@ -179,7 +179,7 @@ namespace EscapeEngine
 
         public GameLevel GetLevelByIndex(int index)
         {
-            if (actualLevel < 0)
+            if (index < 0)
             {
                 Debug.Log("Actual index < 0");
                 return null;

@@ -70,7 +70,7 @@ namespace EscapeEngine
 
                 if (mPlane.Raycast(ray, out dist))
                 {
-                    Vector3 offset = camera.ScreenToWorldPoint(Input.mousePosition) - _transform.position;
+                    Vector3 offset = camera.ScreenToWorldPoint(UICamera.currentTouch.pos) - _transform.position;
                     offset.Normalize();
                     float rot_z = Mathf.Atan2(offset.y, offset.x) * Mathf.Rad2Deg;
                     if (_oldRot_z == float.MaxValue)

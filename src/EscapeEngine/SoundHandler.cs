@@ -10,6 +10,7 @@ namespace EscapeEngine
         public event Action<object> PlayCompleted;
         AudioSource audio;
         float clipLength;
+        float clipVolume;
         float timeCounter;
         bool isAudioPlaying;
         string _name;
@@ -27,6 +28,7 @@ namespace EscapeEngine
             audio.clip = parameters.clip;
             clipLength = parameters.clip.length;
             audio.volume = parameters.volume;
+            clipVolume = parameters.volume;
             audio.loop = parameters.loop;
         }
 
@@ -46,7 +48,7 @@ namespace EscapeEngine
             audio.Play();
             Go.removeTween(audioTween);
 
-            if (audio.volume < 1) FadeIn();
+            if (audio.volume < clipVolume) FadeIn();
 
             gameObject.name = "[Play] " + _name;
 
@@ -89,7 +91,7 @@ namespace EscapeEngine
         {
             if (!Go.instance) return;
 
-            var floatProperty = new FloatTweenProperty("volume", 1);
+            var floatProperty = new FloatTweenProperty("volume", clipVolume);
 
             var config = new GoTweenConfig();
             config.setIterations(1);
@@ -130,7 +132,7 @@ namespace EscapeEngine
 
         void OnDestroy()
         {
-            Go.killAllTweensWithTarget(this);
+            Go.killAllTweensWithTarget(audio);
         }
 
     }

@@ -66,7 +66,7 @@ namespace EscapeEngine
             }
             set
             {
-                if (WidgetComponent.enabled != value)
+                if (IsActive != value)
                 {
                     WidgetComponent.enabled = value;
                     ColliderComponent.enabled = value;

@@ -67,7 +67,9 @@ namespace EscapeEngine {
                             break;
                         case nTransformState.Transit:
                             if (Node1 != null && Node2 != null) {
-                                CurrentNode.State = Node.NodeState.Free;
+                                if (CurrentNode != null) {
+                                    CurrentNode.State = Node.NodeState.Free;
+                                }
                                 Node1.State = Node.NodeState.Transit;
                                 Node2.State = Node.NodeState.Transit;
 
@@ -111,7 +113,7 @@ namespace EscapeEngine {
             set {
                 if (_state == nTransformState.Transit) {
                     _relativePosition = Mathf.Clamp01(value);
-                    _position = value * NodeLength;
+                    _position = _relativePosition * NodeLength;
                     _gamePlayObject.GlobalPosition = Node1.transform.position + _direction * _relativePosition;
                     if (_relativePosition == 1) {
                         CurrentNode = Node2;
@@ -156,6 +158,9 @@ namespace EscapeEngine {
         void Update() {
             switch (State) {
                 case nTransformState.Fixed:
+                    if (CurrentNode == null) {
+                        break;
+                    }
                     if (Application.isPlaying) {
                         _gamePlayObject.GlobalPosition = CurrentNode.transform.position;
                     } else {

@@ -110,6 +110,10 @@ namespace EscapeEngine.UILogic
         {
             _inventory.AddedObject -= AddedObjectToInventory;
             _inventory.RemovedObject -= RemovedObjectFromInventory;
+            for (int i = 0; i < _inventory.AddedInventoryObjects.Length; ++i)
+            {
+                _inventory.AddedInventoryObjects[i].SelectionChanged -= SelectObjectInInventory;
+            }
 
             if(cellList != null)
             {
