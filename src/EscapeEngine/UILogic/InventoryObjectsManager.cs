@@ -110,9 +110,9 @@ namespace EscapeEngine.UILogic
         {
             _inventory.AddedObject -= AddedObjectToInventory;
             _inventory.RemovedObject -= RemovedObjectFromInventory;
-            for (int i = 0; i < _inventory.AddedInventoryObjects.Length; ++i)
+            foreach (InventoryObject item in _inventory.AddedInventoryObjects)
             {
-                _inventory.AddedInventoryObjects[i].SelectionChanged -= SelectObjectInInventory;
+                item.SelectionChanged -= SelectObjectInInventory;
             }
 
             if(cellList != null)
