@@ -10,7 +10,7 @@ public class UIProportionController : MonoBehaviour
 
     void Awake()
     {
-        UIRoot root = gameObject.GetComponent<UIRoot>() as UIRoot;
+        UIRoot root = gameObject.GetComponent<UIRoot>();
         root.scalingStyle = UIRoot.Scaling.FixedSize;
 
         if (currentUIResolution == ResolutionType.resolutionByWidthHeight)

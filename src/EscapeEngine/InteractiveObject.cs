@@ -190,7 +190,7 @@ namespace EscapeEngine
             {
                 if (!selectedInventoryObject.Equals(null))
                 {
-                    ((InventoryObject)selectedInventoryObject).IsSelected = false;
+                    selectedInventoryObject.IsSelected = false;
                 }
                 if (!this.Equals(null) && !isUsedInventory)
                 {

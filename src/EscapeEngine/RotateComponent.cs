@@ -28,7 +28,7 @@ namespace EscapeEngine
         void Start()
         {
             _gameplayObject = GetComponent<GameplayObject>();
-            camera = GameObject.Find("Camera").gameObject.GetComponent<Camera>();
+            camera = GameObject.Find("Camera").GetComponent<Camera>();
             _transform = transform;
         }
 

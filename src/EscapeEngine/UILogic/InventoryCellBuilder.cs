@@ -39,8 +39,8 @@ namespace EscapeEngine.UILogic
         {
             List<UICellItemController> cellsArray = new List<UICellItemController>();
 
-            this.backgroundPanel.GetComponent<UISprite>().UpdateAnchors();
-            this.backgroundPanel.GetComponent<UISprite>().Update();
+            this.backgroundPanel.UpdateAnchors();
+            this.backgroundPanel.Update();
             this.topCaption.Update();
             
             this.scaleFactor = this.backgroundPanel.height / 640f;
