@@ -35,13 +35,12 @@ namespace EscapeEngine
             BoxCollider bc = (BoxCollider)collider;
             _transform = transform;
 
-            Vector3 bufVector = _transform.TransformPoint(bc.size);
             _localBoxColliderSize = new Vector2(bc.size.x * _transform.lossyScale.x,bc.size.y * _transform.lossyScale.y);
             _localBoxColliderCenter = new Vector2(bc.center.x * _transform.lossyScale.x, bc.center.y * _transform.lossyScale.y);
             
             //Set raycast step
-            _raycastStep.x = _localBoxColliderSize.x / (float)_raycastCount;
-            _raycastStep.y = _localBoxColliderSize.y / (float)_raycastCount;
+            _raycastStep.x = _localBoxColliderSize.x / _raycastCount;
+            _raycastStep.y = _localBoxColliderSize.y / _raycastCount;
             
             _oldPos = _transform.position;
 

@@ -180,7 +180,7 @@ namespace EscapeEngine
             _currentTextPathIndex = 0;
             string[] delimiters_arr = { "<tc>" };
 
-            _instructions = Localization.Get(instructionText).Split(delimiters_arr, StringSplitOptions.RemoveEmptyEntries); ;
+            _instructions = Localization.Get(instructionText).Split(delimiters_arr, StringSplitOptions.RemoveEmptyEntries);
             startShowText = true;
             SwitchToTextPart(_currentTextPathIndex);
             mentorLeftRightController.SetActualInformation();

@@ -8,7 +8,6 @@ namespace EscapeEngine
 
         public override void Init(GameplayObject gameplayObject)
         {
-            UIWidget widget = gameplayObject.GetComponent<UIWidget>();
             _sprite = GetComponent<UISprite>();
 
             base.Init(gameplayObject);
