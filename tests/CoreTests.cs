@@ -8,7 +8,7 @@ using SettingsSystem;
 using UnityEngine;
 using Xunit;
 
-// The core jobs (J1, J2, J5, J11, J15, J16, J17, J18 and the menus' back buttons) through the real classes.
+// The core jobs and the menus' back buttons through the real classes.
 public class CoreTests : TestWorld
 {
     private static T Scene<T>(bool start = false) where T : MonoBehaviour
